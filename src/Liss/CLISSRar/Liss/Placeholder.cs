@@ -1,0 +1,6 @@
+class Placeholder
+{
+    public Placeholder()
+    {
+    }
+}
