@@ -460,24 +460,24 @@ namespace Liss{
              entr.type      = "";
              entr.size      = 1;
              entr.memAdress = localF; //memAdress é relativo ao escopo atual
-             entr.initValues= null; //valor initvalues é o valor default da variável no escopo atual (pode ser modificado no escopo abaixo!!)
+             entr.initValues= 0; //valor initvalues é o valor default da variável no escopo atual (pode ser modificado no escopo abaixo!!)
              entr.level     = level;
              entr.next      = entr1; //Envia a variavel antiga para um Stack de variáveis
-             Table[s] = entr; //Mudança do valor da variável na tabela (depois que ela é redefinida, ela sai de uma stack)
+             Table.RemoveAt(s); Table.Add(entr); //Mudança do valor da variável na tabela (depois que ela é redefinida, ela sai de uma stack); no fim, com as outras da sua linha
              localF++;
              return;
           }else if(entr1.name.Equals(name1) && entr1.level == level){
              parser.SemErr("Variable "+name1+" already defined!");
           }
        }
-       Entry entr;
+       Entry entr2;
        if(level==0)
-          entr= new Entry(name1, "var", "", 1, 0, 0, null, level, null);
+          entr2= new Entry(name1, "var", "", 1, 0, 0, null, level, null);
        else{
-          entr = new Entry(name1, "var", "", 1, localF, 0, null, level, null);
+          entr2 = new Entry(name1, "var", "", 1, localF, 0, null, level, null);
           localF++;
        }
-       Table.Add(entr);
+       Table.Add(entr2);
     }
 
     
@@ -1214,6 +1214,7 @@ namespace Liss{
     
     public void Interpret(String data, String file){
      try {
+       System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(System.IO.Path.GetFullPath(file)));
        using (System.IO.StreamWriter fo = new System.IO.StreamWriter(file)){
          fo.Write(data);
          System.Console.WriteLine("Generated code was written in '"+file+"'!");
