@@ -8,6 +8,7 @@ namespace Liss{
     private int    stat_identation = 0;
 	
     private String strSubstArgs = "||*SUBSTITUTE*||";
+    private bool substituting = false; //substArg preenche as chamadas de uma função a si própria
 
     private ArrayList comments;
 
@@ -150,7 +151,7 @@ namespace Liss{
        String thist = "";
        
        //Se for chamada dentro da própria função, adiciona os argumentos a Arg Declarations, e coloca substitui os argumentos por strings já usadas anteriormente.
-       if(GetActFun()==name1){
+       if(GetActFun()==name1 && !substituting){
           argDeclarations.Add(args);
           return strSubstArgs+argDeclarations.Count+strSubstArgs;
        }
@@ -179,12 +180,17 @@ namespace Liss{
        String arg = "";
        int count = 1;
        if(argDeclarations.Count>0 && name1 != GetActFun()){
+          String caller = GetActFun();
+          SetActFun(name1); //as chamadas estão no corpo de name1: as suas variáveis globais são os seus ponteiros
+          substituting = true;
           //substitui os argumentos colocados anteriormente com os argumentos guardados na ArrayList argDeclarations
           foreach(String arg1 in argDeclarations){
              arg = GetCorrectArg(name1, arg1, level);
              sub = sub.Replace(strSubstArgs+count+strSubstArgs, arg);
              count++;
           }
+          substituting = false;
+          SetActFun(caller);
           argDeclarations.Clear();
        }
        return sub;
