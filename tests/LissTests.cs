@@ -3,9 +3,11 @@ using Xunit;
 
 namespace Liss.Tests
 {
-	public class LissTests
+	public class LissTests : System.IDisposable
 	{
 		Cliss cliss = new Cliss();
+
+		public void Dispose() => Directory.Delete(cliss.Dir, true);
 
 		/** The program's lines, each ended by a new line, as the C prints them. **/
 		static string Lines(params string[] lines) => string.Join("\n", lines) + "\n";
@@ -35,8 +37,9 @@ namespace Liss.Tests
     writeln(ok);
     writeln((a != b) && !ok);
     writeln(a <= 3 - 1 * 2);
+    writeln((a >= 13) && (b < a));
 }", "4\n");
-			Assert.Equal(Lines("13", "4", "false", "true", "false"), output);
+			Assert.Equal(Lines("13", "4", "false", "true", "false", "true"), output);
 			Assert.Contains("Generated code was written in", cliss.Output);
 		}
 
@@ -49,9 +52,9 @@ namespace Liss.Tests
     a = 1 -> integer;
     b = true -> integer;
   statements
-    a = b > 2 || b;
-}", "-- line 4 col 5: Variable a already defined!", "line 5 col 24: Error: the variable b is not correctly initiliazed!",
-				"line 7 col 18: Expected type was 'Boolean'");
+    a = b > 2;
+}", "-- line 4 col 5: Variable a already defined!", "-- line 5 col 24: Error: the variable b is not correctly initiliazed!",
+				"-- line 7 col 14: Expected type was 'Integer'");
 		}
 
 		[Fact]
