@@ -17,6 +17,7 @@ namespace Liss.Tests
 			return Path.Combine(d.FullName, "runtime");
 		}
 
+		/** Gives what the command printed, and its exit status when that is not 0. **/
 		public static string Run(string file, string args, string input = "")
 		{
 			ProcessStartInfo info = new ProcessStartInfo(file, args) { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };
@@ -25,7 +26,7 @@ namespace Liss.Tests
 			p.StandardInput.Close();
 			string output = p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd();
 			p.WaitForExit();
-			return output;
+			return p.ExitCode == 0 ? output : output + $"-- exit status {p.ExitCode}\n";
 		}
 
 		/** cliss NAME.liss DIR [flag]: what it printed is in Output; gives the path of the .c it should write. **/

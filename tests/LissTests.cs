@@ -58,9 +58,14 @@ namespace Liss.Tests
 		}
 
 		[Fact]
-		public void NoSourceFile()
+		public void SourceFileArguments()
 		{
 			Assert.Equal("-- No source file specified\n", Cliss.Run("dotnet", $"\"{System.AppContext.BaseDirectory}cliss.dll\""));
+			string source = "program p {\n declarations\n statements\n writeln(1);\n}\n", file = Path.Combine(cliss.Dir, "p.txt");
+			File.WriteAllText(file, source);
+			Cliss.Run("dotnet", $"\"{System.AppContext.BaseDirectory}cliss.dll\" \"{file}\"");
+			Assert.Equal(source, File.ReadAllText(file));
+			Assert.True(File.Exists(Path.Combine(cliss.Dir, "p.c")));
 		}
 
 		[Fact]
@@ -207,8 +212,8 @@ namespace Liss.Tests
     writeln(i);
 }");
 			Assert.Equal(Lines("121", "true", "6", "10", "7"), output);
-			Refused("program bad {\n declarations\n  x -> integer;\n  subprogram p(a -> integer) {\n   declarations\n   statements\n  }\n statements\n  p(true);\n  x(1);\n}",
-				"-- line 9 col 5: Parameter type mismatch!", "-- line 10 col 6: Bad call! 'x' isn't a subprogram!");
+			Refused("program bad {\n declarations\n  x -> integer;\n  subprogram p(a -> integer) {\n   declarations\n   statements\n  }\n statements\n  p(true);\n  p();\n  x(1);\n}",
+				"-- line 9 col 5: Parameter type mismatch!", "-- line 10 col 5: Bad call! Missing arguments in 'p!'", "-- line 11 col 6: Bad call! 'x' isn't a subprogram!");
 		}
 
 		const string Commented = @"program com {
@@ -243,7 +248,7 @@ namespace Liss.Tests
 		public void Caduceus()
 		{
 			string c = File.ReadAllText(cliss.Compile("com", Commented, "-caduceus"));
-			Assert.StartsWith("/* THIS FILE WAS GENERATED TO BE USED IN CADUCEUS\n *\n */\n#include \"liss_caduceus_list.h\"\n#include \"liss_caduceus_set.h\"\nvoid main()", c);
+			Assert.StartsWith("/* THIS FILE WAS GENERATED TO BE USED IN CADUCEUS\n *\n */\n#include \"liss_caduceus_list.h\"\n#include \"liss_caduceus_set.h\"\nint main()", c);
 			Assert.Contains("\t/* THIS CODE LINES WILL NOT BE READ BY CADUCEUS\n\tscanf(\"%d\", &i);\n\t*/\n", c);
 			Assert.Contains("\t/* THIS CODE LINES WILL NOT BE READ BY CADUCEUS\n\tprintList(q);\n\t*/\n", c);
 			Assert.DoesNotContain("liss_bool.h", c);

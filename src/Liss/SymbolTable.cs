@@ -281,7 +281,7 @@ namespace Liss{
                 parser.SemErr("Bad call! '"+name+"' isn't a subprogram!");
                 Environment.Exit(0);
              }else if(entr.dim.GetType().Name.Equals("ArrayList")){
-                if(arg==1 && ((ArrayList)entr.dim).Count>0 && name.Length==0)  //se for colocado parenteses vazios
+                if(arg==1 && ((ArrayList)entr.dim).Count>0)  //se for colocado parenteses vazios
                 parser.SemErr("Bad call! Missing arguments in '"+name+"!'");
              }else if(getLevel(name)!=level+1 && getLevel(name)!=level){
                 parser.SemErr("Bad call! '"+name+"' couldn't called on this level!");

@@ -48,7 +48,7 @@ namespace Liss
 				if (parser.errors.count == 0)
 				{
 					Console.WriteLine(parser.output);
-					parser.SymTab.Interpret(parser.output,outputPath + fileName.Replace(".liss",".c"));
+					parser.SymTab.Interpret(parser.output,outputPath + System.IO.Path.ChangeExtension(fileName, ".c"));
 				}
 			}
 			else Console.WriteLine("-- No source file specified");

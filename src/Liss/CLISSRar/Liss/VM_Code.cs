@@ -45,7 +45,7 @@ namespace Liss
 
         public string WriteMain()
         {
-           return "void main()\n";
+           return "int main()\n";
         }
 
         public string WriteEnd()
