@@ -66,33 +66,33 @@ namespace Liss{
     /// <param name="name1">O nome da função.</param>
     /// <param name="arg">Argumentos passados na chamada da função inicial (sem tipo).</param>
     public String getArgDecl(String name1, String arg){
-       //retorna os nomes das variáveis these vars é uma arrayList de todas as variáveis que são globais no programa e que foram declaradas na função name com os tipos
-       ArrayList these = getGlVar();
-       //thist recebe todas as variáveis que foram declaradas com os tipos na declaração da função em questão ( com os tipos).
+       //retorna os nomes das variáveis glVars é uma arrayList de todas as variáveis que são globais no programa e que foram declaradas na função name com os tipos
+       ArrayList glVars = getGlVar();
+       //glArgs recebe todas as variáveis que foram declaradas com os tipos na declaração da função em questão ( com os tipos).
        foreach(Entry entr in Table){
           if(entr.name == actualFun){
-             these = entr.glVars;
+             glVars = entr.glVars;
           }
        }
        
-       //Pega as vars que foram passadas como argumento na função e joga para as variáveis thist.
-       String thist = "";
-       foreach(String here in these){
-          int atType = findType(here);
-          String atType1="";
-          switch( atType ){
-             case 4: atType1 = "set";  break;
-             case 5: atType1 = "list"; break;
-             default: atType1 = "int"; break;
+       //Pega as vars que foram passadas como argumento na função e joga para as variáveis glArgs.
+       String glArgs = "";
+       foreach(String glVar in glVars){
+          int type = findType(glVar);
+          String cType="";
+          switch( type ){
+             case 4: cType = "set";  break;
+             case 5: cType = "list"; break;
+             default: cType = "int"; break;
           }
-          thist = thist+", "+atType1 +" *"+here;
+          glArgs = glArgs+", "+cType +" *"+glVar;
        }
 
        //Tira a virgulinha do início.
-       if(arg=="" && thist.StartsWith(", ")){
-          thist = thist.Remove(0,2);
+       if(arg=="" && glArgs.StartsWith(", ")){
+          glArgs = glArgs.Remove(0,2);
        }
-       return arg+thist;
+       return arg+glArgs;
 
     }
     
@@ -147,8 +147,8 @@ namespace Liss{
     
     /** A função serve para percorrer os argumentos e colocar os tipos caso seja necessário. **/
     public String GetCorrectArg(String name1, String args, int level){
-       ArrayList these = new ArrayList();
-       String thist = "";
+       ArrayList glVars = new ArrayList();
+       String glArgs = "";
        
        //Se for chamada dentro da própria função, adiciona os argumentos a Arg Declarations, e coloca substitui os argumentos por strings já usadas anteriormente.
        if(GetActFun()==name1 && !substituting){
@@ -159,19 +159,19 @@ namespace Liss{
        //Na chamada da função normal, recebe todas as variáveis declaradas, e substitui os nomes pelos nomes com tipos.
        foreach(Entry entr in Table){
           if(entr.name == name1)
-             these = entr.glVars;
+             glVars = entr.glVars;
        }
-       foreach(String here in these){
-          CheckVar(here, level);
-          if(findType(here)==3)
-             thist = thist+", "+GetCorrectName(here);
+       foreach(String glVar in glVars){
+          CheckVar(glVar, level);
+          if(findType(glVar)==3)
+             glArgs = glArgs+", "+GetCorrectName(glVar);
           else
-             thist = thist+", &"+GetCorrectName(here);
+             glArgs = glArgs+", &"+GetCorrectName(glVar);
        }
-       if(args=="" && thist.StartsWith(", ")){
-          thist = thist.Remove(0,2);
+       if(args=="" && glArgs.StartsWith(", ")){
+          glArgs = glArgs.Remove(0,2);
        }
-       return args+thist; /// Retorna os argumentos já substituídos com a devida alteração. (saem com os tipos)
+       return args+glArgs; /// Retorna os argumentos já substituídos com a devida alteração. (saem com os tipos)
     }
     
     
@@ -391,11 +391,11 @@ namespace Liss{
     }
     
     public void Compatible(int nParam, int type, String name1){
-       ArrayList list2 = returnArgs(name1);
-       if(list2 != null){
-          string names = (string)list2[nParam];
+       ArrayList argTypes = returnArgs(name1);
+       if(argTypes != null){
+          string argType = (string)argTypes[nParam];
           foreach(Entry entr in Table){
-             if(entr.name.Equals(names) && giveType(names)!=type)
+             if(entr.name.Equals(argType) && giveType(argType)!=type)
                 parser.SemErr("Parameter type mismatch!");
           }
        }
@@ -426,9 +426,9 @@ namespace Liss{
     }
     
     public int nParam(string name1){
-      ArrayList list2 = returnArgs(name1);
-      if(list2 != null)
-         return list2.Count;
+      ArrayList argTypes = returnArgs(name1);
+      if(argTypes != null)
+         return argTypes.Count;
       return 0;
     }
     
@@ -448,11 +448,11 @@ namespace Liss{
 
 	 /** Adiciona a variáveis auxiliares na tabela, antes do resto da declaração da linha do array com colchetes. **/
     public void AddLineTable(int num, int size, object dim){
-       ArrayList innerOne = new ArrayList();
+       ArrayList defaultValues = new ArrayList();
        for(int i=0; i<size; i++)
-          innerOne.Add(0);
+          defaultValues.Add(0);
        
-       Entry entr = new Entry("Array_"+num, "Type", "Array",   size, 0, innerOne, dim, 0, null);
+       Entry entr = new Entry("Array_"+num, "Type", "Array",   size, 0, defaultValues, dim, 0, null);
        Table.Add(entr);
     }
     
@@ -489,10 +489,10 @@ namespace Liss{
     
     public void AddEntry(string name1, int type, string typeStr, int level1, object obj){
        int size = getSizeType(typeStr);
-       ArrayList innerOne = new ArrayList();
+       ArrayList defaultValues = new ArrayList();
        if(type==3){
           for(int i=0; i<size; i++)
-             innerOne.Add(0);
+             defaultValues.Add(0);
        }
 	   
        for(int s=0; s<Table.Count; s++){
@@ -505,7 +505,7 @@ namespace Liss{
              entr.size      = size;
              entr.memAdress = local;
              if(type==3 || type==4)
-                entr.initValues = innerOne;
+                entr.initValues = defaultValues;
              else
                 entr.initValues = 0;
              entr.dim       = (object)obj;
@@ -520,7 +520,7 @@ namespace Liss{
        }
        Entry entr2;
        if(type==3 || type==4)
-          entr2 = new Entry(name1, "var", typeStr, size, local, innerOne, (object)obj, level1, null);
+          entr2 = new Entry(name1, "var", typeStr, size, local, defaultValues, (object)obj, level1, null);
        else
           entr2 = new Entry(name1, "var", typeStr, size, local, 0, (object)obj, level1, null);
        Table.Add(entr2);
@@ -787,20 +787,20 @@ namespace Liss{
     }
     //---------------- VALIDA ARRAY ---------------
     public void validateArray(object dim1){
-       ArrayList arrays = (ArrayList)dim1;
-       int size  = (int)arrays[0];
-       int size2 = (int)arrays[arrays.Count-1];
+       ArrayList dims = (ArrayList)dim1;
+       int size  = (int)dims[0];
+       int size2 = (int)dims[dims.Count-1];
        if(lineArray.Count > size){
           parser.SemErr("Array isn't correctly initialized!");
        }else{
           for(int i=0; i<lineArray.Count; i++){
-             ArrayList arrays1 = (ArrayList)lineArray[i];
-             if(arrays1.Count > product(arrays, 0)){
+             ArrayList line = (ArrayList)lineArray[i];
+             if(line.Count > product(dims, 0)){
                 parser.SemErr("Array isn't correctly initialized!");
              }
-             for(int j=0; j<arrays1.Count; j++){
-                ArrayList arrays2 = (ArrayList)arrays1[j];
-                if(arrays2.Count > size2){
+             for(int j=0; j<line.Count; j++){
+                ArrayList row = (ArrayList)line[j];
+                if(row.Count > size2){
                    parser.SemErr("Array isn't correctly initialized!");
                 }
              }
@@ -852,10 +852,10 @@ namespace Liss{
     }
 
     public string declLineArray(ArrayList VarDecl, int type, int level){
-       string out_put=PrintIdent(), thisSet=PrintIdent(), out_put2="", int_str_seq="", int_str_seq_anon="";
-       bool var_exists = true;
-       ArrayList arrays;
-       string teee;
+       string out_put=PrintIdent(), indent=PrintIdent(), out_put2="", int_str_seq="", int_str_seq_anon="";
+       bool firstArray = true;
+       ArrayList dims;
+       string zeroInit;
        int_str_seq = PrintIdent();
        int_str_seq_anon = PrintIdent();
        if(VarDecl.Count>0){
@@ -894,22 +894,22 @@ namespace Liss{
                          out_put += ", ";
                          break;
                       case 3:
-                         if(var_exists){
+                         if(firstArray){
                             foreach(int d in returnDim(entr.name)){
                                out_put2= out_put2+"["+d+"]";
                             }
-                            var_exists = false;
+                            firstArray = false;
                          }
                          out_put = out_put + entr.name+ out_put2 +" = ";
                          if(entr.initCode != ""){
                             out_put = out_put + entr.initCode;
                          }else{
-                            teee = "0";
-                            arrays = returnDim(entr.name);
-                            for(int c=0; c<arrays.Count; c++){
-                               teee = "{"+teee+"}";
+                            zeroInit = "0";
+                            dims = returnDim(entr.name);
+                            for(int c=0; c<dims.Count; c++){
+                               zeroInit = "{"+zeroInit+"}";
                             }
-                            out_put = out_put + teee;
+                            out_put = out_put + zeroInit;
                          }
                          out_put += ", ";
                          break;
@@ -965,7 +965,7 @@ namespace Liss{
              int_str_seq = int_str_seq.Remove(int_str_seq.LastIndexOf(','), 2) + ";\n";
              out_put = int_str_seq + out_put;
           }
-       if(out_put!=thisSet)
+       if(out_put!=indent)
           out_put = out_put.Remove(out_put.LastIndexOf(','), 2);
        return out_put;
     }

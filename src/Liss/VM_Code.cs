@@ -35,12 +35,12 @@ namespace Liss
 
         public string PrintIdent(int n)
         {
-            int h; string i = "";
-            for (h = 0; h < n; h++)
+            int i; string indent = "";
+            for (i = 0; i < n; i++)
             {
-                i += "\t";
+                indent += "\t";
             }
-            return i;
+            return indent;
         }
 
         public string WriteMain()

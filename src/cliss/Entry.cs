@@ -24,7 +24,7 @@ namespace Liss
 		}
 
 		public Entry(string name1, string classO1, string type1, int size1,
-					  int memAdress1, Object obj1, Object dim1,
+					  int memAdress1, Object initValues1, Object dim1,
 					  int level1, Entry next1)
 		{
 			name = name1;
@@ -32,7 +32,7 @@ namespace Liss
 			type = type1;
 			size = size1;
 			memAdress = memAdress1;
-			initValues = obj1;
+			initValues = initValues1;
 			dim = dim1;
 			level = level1;
 			next = next1;

@@ -6,26 +6,26 @@ namespace Liss
 	{
 		public static void Main(string[] arg)
 		{
-			String[] temp;
+			String[] pathParts;
 			string outputPath = "";
 			string fileName = "";
-			bool profiling =false;
+			bool caduceus =false;
 
 			if (arg.Length > 0)
 			{
-				temp = arg[0].Split('/');
-				fileName = temp[temp.Length - 1];
+				pathParts = arg[0].Split('/');
+				fileName = pathParts[pathParts.Length - 1];
 				if (arg.Length > 1)
 				{
 					if (arg[1] == "-caduceus")
 					{
-						profiling = true;
+						caduceus = true;
 					}
 					else
 					{
 						if (arg.Length == 3 && arg[2] == "-caduceus")
 						{
-							profiling = true;
+							caduceus = true;
 						}
 
 						outputPath = arg[1];
@@ -36,12 +36,12 @@ namespace Liss
 				}
 				else
 				{
-					for (int i = 0; i < (temp.Length - 1); i++)
-						outputPath += temp[i] + "/";
+					for (int i = 0; i < (pathParts.Length - 1); i++)
+						outputPath += pathParts[i] + "/";
 				}
 				Scanner scanner = new Scanner(arg[0]);
 				Parser parser = new Parser(scanner);
-				parser.SymTab = new SymbolTable(parser,profiling);
+				parser.SymTab = new SymbolTable(parser,caduceus);
 				parser.Resolver = new Resolver(scanner);
 				parser.genCode = new VM_Code();
 				parser.Parse();
