@@ -130,7 +130,7 @@ namespace Liss{
     }
     
     Parser parser;
-    public void SetActFun(String val){ actualFun = (String) val;}
+    public void SetActFun(String val){ actualFun = val;}
     public String GetActFun(){return actualFun;}
     public String GetCorrectName(String name1){
        ArrayList gl = getGlVar();
@@ -199,8 +199,7 @@ namespace Liss{
     // --------------- COMMENTS -------------------
     public String GetComments(){
        String out_put = "";
-       ArrayList staticComment = comments;
-       foreach(String s1 in staticComment){
+       foreach(String s1 in comments){
           if(s1.StartsWith("//"))
           out_put = out_put+PrintIdent()+s1;
           else{
@@ -268,7 +267,7 @@ namespace Liss{
        Table.Add(sequence);      
     }
     
-    public void Expect(int type, int@type1){
+    public void Expect(int type, int type1){
        if(type != type1){
           parser.SemErr("Expected type was '"+giveName(type)+"'");
        }
@@ -508,7 +507,7 @@ namespace Liss{
                 entr.initValues = defaultValues;
              else
                 entr.initValues = 0;
-             entr.dim       = (object)obj;
+             entr.dim       = obj;
              entr.level     = level1;
              entr.next      = entr1; //Envia a variavel antiga para um Stack de variáveis
              Table[s] = entr; //Mudança do valor da variável na tabela (depois que ela é redefinida, ela sai de uma stack)
@@ -520,22 +519,20 @@ namespace Liss{
        }
        Entry entr2;
        if(type==3 || type==4)
-          entr2 = new Entry(name1, "var", typeStr, size, local, defaultValues, (object)obj, level1, null);
+          entr2 = new Entry(name1, "var", typeStr, size, local, defaultValues, obj, level1, null);
        else
-          entr2 = new Entry(name1, "var", typeStr, size, local, 0, (object)obj, level1, null);
+          entr2 = new Entry(name1, "var", typeStr, size, local, 0, obj, level1, null);
        Table.Add(entr2);
        local -= size;
     }
     
     public void UpdateEntry(String name){
-       int thisn = -1;
        for(int i=args.Count-1; i>=0; i--){
           String arg = (String)args[i];
 
           foreach(Entry entr in Table){
              if(entr.name == arg){
                 entr.memAdress = -entr.size;
-                thisn = thisn + entr.memAdress;
              }
           }
        }
@@ -986,7 +983,7 @@ namespace Liss{
     }
 
 //----------------- VERIFICA COMPATIBILIDADE ENTRE TIPOS --------------------
-    public void errorsType(int@type1, int init, int endT){
+    public void errorsType(int type1, int init, int endT){
       for(int s=init; s<endT; s++){
          Entry entr = (Entry)Table[s];
          int type = giveType(entr.type);

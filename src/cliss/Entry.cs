@@ -47,8 +47,7 @@ namespace Liss
 			}
 			else if (next != null)
 			{
-				Entry p = next;
-				s = p.ToString();
+				s = next.ToString();
 			}
 			return s;
 		}
